@@ -1,0 +1,66 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PaticalHp : MonoBehaviour
+{
+    Vector2 taget;
+    public float speed;
+    bool move;
+    // Start is called before the first frame update
+    void Start()
+    {
+        SoundManager.Instance.HP.Play();
+        // The target is the player's position at spawn. Later player moves are not followed.
+        taget = Controil.instance.gameObject.transform.position;
+        StartCoroutine(delay());
+        move = true;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (move)
+        {
+            transform.position = Vector2.MoveTowards(transform.position, taget, speed * Time.deltaTime);
+            // MoveTowards lands exactly on the target, so an exact comparison ends the flight.
+            if (transform.position.y == taget.y && transform.position.x == taget.x)
+            {
+                Stop();
+            }
+        }
+    }
+    void Stop()
+    {
+        transform.GetChild(0).gameObject.SetActive(true);
+        Destroy(GetComponent<ParticleSystem>());
+        move = false;
+        // Heals 50, capped at 100. For example, 70 becomes 100.
+        Controil.instance.checkDie += 50;
+        if (Controil.instance.checkDie > 100)
+        {
+            Controil.instance.checkDie = 100;
+        }
+        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(50));
+        Destroy(gameObject, 2);
+    }
+    /// <summary>
+    /// Adds a random scatter of up to 100 steps, each up to 1/6 unit on each axis, every 0.005 s.
+    /// It stops once the flight ends, while MoveTowards keeps pulling toward the target.
+    /// </summary>
+    IEnumerator delay()
+    {
+        float xx = Random.Range(-0.5f, 0.5f);
+        float yy = Random.Range(-0.5f, 0.5f);
+        for (int i = 0; i < 100; i++)
+        {
+            yield return new WaitForSeconds(0.005f);
+            transform.Translate(xx / 3, yy / 3, 0);
+            if (!move)
+            {
+                break;
+            }
+        }
+
+    }
+}
