@@ -36,6 +36,7 @@ public class Controil : MonoBehaviour
         // depend on the player's transform.
         PointCheck.transform.SetParent(null);
         transform.position = Uimanager.instance.positionplayer.position;
+        SetArChed();
 
     }
     public void OnDie()

@@ -38,6 +38,7 @@ public class FlyflowSin : MonoBehaviour
         if (transform.position.x < -5)
         {
             transform.Translate(30, 0, 0);
+            pos += transform.right * 30;
 
         }
     }
