@@ -14,9 +14,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
         internal virtual Vector2 Size => Vector2.zero;
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        internal Vector2 Center => transform.position;
         // The Rigidbody2D on this object or the nearest parent.
         internal Rigidbody2D Body()
         {
