@@ -22,8 +22,8 @@ public class Controil : MonoBehaviour
     public List<GameObject> Listarrchy = new List<GameObject>();
     int index = 1;
     public List<GameObject> AllBody = new List<GameObject>();
-    float focere = 50;
-    float focereposition = 1;
+    float force = 50;
+    float forcePosition = 1;
     /// <summary>
     /// Player health, where 100 is full. Runner hits subtract from it, and HP pickups add 50 and
     /// clamp it at 100.
@@ -70,13 +70,13 @@ public class Controil : MonoBehaviour
             cung.GetComponent<EdgeCollider2D>().enabled = true;
             // The bow gets a random push of up to ±50 on each axis, applied within ±1 unit of its
             // origin, so it spins off differently on each death.
-            cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+            cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(-force, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
             if (!arrchy.GetComponent<Rigidbody2D>())
             {
                 arrchy.AddComponent<Rigidbody2D>();
             }
             arrchy.GetComponent<Rigidbody2D>().gravityScale = 1;
-            arrchy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+            arrchy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(-force, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
             isdie = true;
             Uimanager.instance.OnLost();
         }

@@ -12,8 +12,8 @@ public class EnamyShoot : MonoBehaviour
     public Transform tagetkeocung;
     public List<GameObject> listachy = new List<GameObject>();
     public List<GameObject> AllBody = new List<GameObject>();
-    float focere = 50;
-    float focereposition = 1;
+    float force = 50;
+    float forcePosition = 1;
     public GameObject cung;
     public Transform instantiatePositon;
     bool addScore = true;
@@ -90,7 +90,7 @@ public class EnamyShoot : MonoBehaviour
                 cung.GetComponent<EdgeCollider2D>().enabled = true;
                 // The bow's vertical push is between 10 and 50, so it always has some upward push.
                 // Its horizontal push is ±50.
-                cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(10, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+                cung.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(10, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
 
             }
             if (archy)
@@ -101,7 +101,7 @@ public class EnamyShoot : MonoBehaviour
                 }
                 archy.GetComponent<BallLauncher>().enabled = false;
                 archy.GetComponent<Rigidbody2D>().gravityScale = 1f;
-                archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+                archy.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(-force, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
 
             }
             isdie = true;

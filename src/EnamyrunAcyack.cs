@@ -3,8 +3,8 @@ using UnityEngine;
 public class EnamyrunAcyack : MonoBehaviour
 {
     public GameObject instanceefct;
-    float focere = 5000;
-    float focereposition = 1;
+    float force = 5000;
+    float forcePosition = 1;
     // Start is called before the first frame update
     void Start()
     {
@@ -34,7 +34,7 @@ public class EnamyrunAcyack : MonoBehaviour
 
                     coll.transform.root.gameObject.GetComponent<Controil>().OnDie();
                     // The struck part gets an extra random push of up to ±5000 on each axis.
-                    coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-focere, focere), Random.Range(-focere, focere)), new Vector2(Random.Range(-focereposition, focereposition), Random.Range(-focereposition, focereposition)));
+                    coll.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(new Vector2(Random.Range(-force, force), Random.Range(-force, force)), new Vector2(Random.Range(-forcePosition, forcePosition), Random.Range(-forcePosition, forcePosition)));
                 }
             }
             // The HP pickup appears only while health is strictly between 0 and 100.
