@@ -16,7 +16,7 @@ public class Controil : MonoBehaviour
     public GameObject arrchypreabfab;
     public float speed;
     public Transform tagetPosition;
-    Vector3 rotay, position;
+    Vector3 rotation, position;
     public GameObject cung;
     public bool isdie;
     public List<GameObject> Listarrchy = new List<GameObject>();
@@ -92,7 +92,7 @@ public class Controil : MonoBehaviour
         {
             Listarrchy[i].SetActive(false);
         }
-        rotay = arrchy.transform.localEulerAngles;
+        rotation = arrchy.transform.localEulerAngles;
         position = arrchy.transform.localPosition;
     }
     void GetNewArrchy()
@@ -101,7 +101,7 @@ public class Controil : MonoBehaviour
         arrchy.transform.SetParent(parenachy);
         // Uses the pose recorded in SetArChed, with a fixed depth of 0.385.
         arrchy.transform.localPosition = new Vector3(position.x, position.y, 0.385f);
-        arrchy.transform.localEulerAngles = rotay;
+        arrchy.transform.localEulerAngles = rotation;
         arrchy.SetActive(true);
         arrchy.GetComponent<Arrow>().inshot = false;
     }
@@ -110,7 +110,6 @@ public class Controil : MonoBehaviour
     {
         // Launch velocity is the vector from parent to taget multiplied by speed, so that child
         // offset sets the base speed.
-        Vector2 posotn = (taget.position - parent.position);
         SoundManager.Instance.GetSoundArchiShoot();
         arrchy.SetActive(true);
         if (!arrchy.GetComponent<Rigidbody2D>())
@@ -118,7 +117,7 @@ public class Controil : MonoBehaviour
             arrchy.AddComponent<Rigidbody2D>();
         }
         arrchy.GetComponent<Rigidbody2D>().gravityScale = 1;
-        arrchy.GetComponent<Rigidbody2D>().velocity = posotn * speed;
+        arrchy.GetComponent<Rigidbody2D>().velocity = (taget.position - parent.position) * speed;
         // The arrow is unparented after its velocity is set, so it flies in world space instead of
         // following the bow.
         arrchy.transform.SetParent(null);
@@ -126,7 +125,7 @@ public class Controil : MonoBehaviour
         StartCoroutine(DelayForcheck(arrchy));
         Invoke("GetNewArrchy", 0.1f);
     }
-    IEnumerator DelayForcheck(GameObject archyoff)
+    IEnumerator DelayForcheck(GameObject arrow)
     {
         yield return new WaitForSeconds(3);
     }
@@ -148,20 +147,20 @@ public class Controil : MonoBehaviour
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    pointst = PointCheck.position;
+                    pointStart = PointCheck.position;
                     getdown = true;
                     // For the point one unit to the left the helper returns 180, so subtracting
                     // 180 resets the bow to 0 degrees on press.
-                    parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointst, new Vector2(pointst.x - 1, pointst.y)) - 180);
+                    parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointStart, new Vector2(pointStart.x - 1, pointStart.y)) - 180);
 
                 }
                 if (Input.GetMouseButtonUp(0))
                 {
                     getdown = false;
-                    pointen = PointCheck.position;
+                    pointEnd = PointCheck.position;
                     // Release speed is the drag length times 4, clamped to the range 1 to 11. A
                     // 2-unit drag gives 8, and a 5-unit drag gives 11.
-                    speed = Vector2.Distance(pointst, PointCheck.position);
+                    speed = Vector2.Distance(pointStart, PointCheck.position);
                     speed *= 4;
                     if (speed > 11)
                     {
@@ -177,26 +176,25 @@ public class Controil : MonoBehaviour
 
                 }
                 // Only a drag to the left of the press point draws and aims the bow.
-                if (getdown == true && PointCheck.position.x < pointst.x)
+                if (getdown == true && PointCheck.position.x < pointStart.x)
                 {
                     // Draw depth is the drag length divided by 30, capped at 0.4. A 6-unit drag
                     // pulls ob back by 0.2 on z.
-                    moveacheed = Vector2.Distance(pointst, PointCheck.position);
-                    moveacheed /= 30;
-                    if (moveacheed >= 0.4f)
+                    drawDepth = Vector2.Distance(pointStart, PointCheck.position);
+                    drawDepth /= 30;
+                    if (drawDepth >= 0.4f)
                     {
-                        moveacheed = 0.4f;
+                        drawDepth = 0.4f;
                     }
-                    float posstion = -moveacheed;
-                    ob.transform.localPosition = new Vector3(0, 0, posstion);
-                    parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointst, PointCheck.position) - 180);
+                    ob.transform.localPosition = new Vector3(0, 0, -drawDepth);
+                    parent.transform.localEulerAngles = new Vector3(0, 0, AngleBetweenVector2(pointStart, PointCheck.position) - 180);
                 }
             }
         }
     }
-    Vector2 pointst, pointcheck, pointen;
+    Vector2 pointStart, pointcheck, pointEnd;
     bool getdown = false;
-    float moveacheed;
+    float drawDepth;
 
     /// <summary>
     /// Returns the signed angle in degrees from +x to vec2 - vec1, in the range -180 to 180. The
@@ -204,9 +202,9 @@ public class Controil : MonoBehaviour
     /// </summary>
     float AngleBetweenVector2(Vector2 vec1, Vector2 vec2)
     {
-        Vector2 diference = vec2 - vec1;
+        Vector2 difference = vec2 - vec1;
         float sign = (vec2.y < vec1.y) ? -1.0f : 1.0f;
-        return Vector2.Angle(Vector2.right, diference) * sign;
+        return Vector2.Angle(Vector2.right, difference) * sign;
     }
 
     /// <summary>
