@@ -17,22 +17,22 @@ public class EnamyShoot : MonoBehaviour
     public GameObject cung;
     public Transform instantiatePositon;
     bool addScore = true;
-    Vector3 positionlast, rotaylast;
+    Vector3 positionLast, rotationLast;
     public bool haveitem;
     public GameObject archy, showarchy, preab, parent, groud;
     public List<GameObject> hpEffct = new List<GameObject>();
     public bool isdie;
     public int checkdie;
-    int diecheckdestrid;
+    int destroyStage;
     int index;
     private void Start()
     {
         // The first draw starts after a random 1 to 3 s, so archers spawned together do not fire
         // on the same frame.
-        Invoke("EnbleShot", Random.Range(1f, 3f));
+        Invoke("EnableShot", Random.Range(1f, 3f));
         // Stores the nocked arrow's local pose. Each replacement arrow is placed at this position.
-        positionlast = archy.transform.localPosition;
-        rotaylast = archy.transform.localEulerAngles;
+        positionLast = archy.transform.localPosition;
+        rotationLast = archy.transform.localEulerAngles;
         Invoke("ShowArchy", 0.1f);
         // The integer Range returns 0 to 5, so about one archer in six carries the kill-all item,
         // marked by its Animator.
@@ -111,7 +111,7 @@ public class EnamyShoot : MonoBehaviour
             // manager can fill that spot again.
             ManagerEnamy.instance.tranformEnamy.Add(instantiatePositon);
             ManagerEnamy.instance.enamyOnSceen.Remove(gameObject);
-            Invoke("DesTroiGroud", 1);
+            Invoke("DestroyGround", 1);
         }
     }
     /// <summary>
@@ -121,8 +121,8 @@ public class EnamyShoot : MonoBehaviour
     /// </summary>
     public void OndesTroid()
     {
-        diecheckdestrid++;
-        if (diecheckdestrid == 1)
+        destroyStage++;
+        if (destroyStage == 1)
         {
 
             for (int i = 0; i < AllBody.Count; i++)
@@ -140,35 +140,35 @@ public class EnamyShoot : MonoBehaviour
             }
             Invoke("OndesTroid", 4);
         }
-        if (diecheckdestrid == 2)
+        if (destroyStage == 2)
         {
             for (int i = 0; i < AllBody.Count; i++)
             {
                 if (AllBody[i] && AllBody[i].GetComponent<Collider2D>())
                 {
-                    StartCoroutine(DelayDestroid(AllBody[i], Random.Range(0, 4)));
+                    StartCoroutine(DelayDestroy(AllBody[i], Random.Range(0, 4)));
                 }
             }
             Invoke("OndesTroid", 5);
         }
-        if (diecheckdestrid == 3)
+        if (destroyStage == 3)
         {
             Destroy(gameObject);
         }
     }
-    void DesTroiGroud()
+    void DestroyGround()
     {
         // One second after death, the ground piece gets physics and a random tilt from -10 to 9
         // degrees.
         groud.AddComponent<Rigidbody2D>();
         groud.transform.Rotate(0, 0, Random.Range(-10, 10));
     }
-    IEnumerator DelayDestroid(GameObject objeck, float time)
+    IEnumerator DelayDestroy(GameObject piece, float time)
     {
         yield return new WaitForSeconds(time);
-        objeck.GetComponent<Collider2D>().isTrigger = true;
+        piece.GetComponent<Collider2D>().isTrigger = true;
         yield return new WaitForSeconds(1);
-        Destroy(objeck);
+        Destroy(piece);
     }
 
     void RandumPosition()
@@ -186,24 +186,24 @@ public class EnamyShoot : MonoBehaviour
     {
         if (!isdie)
         {
-            GameObject ax = Instantiate(preab);
-            ax.GetComponent<Rigidbody2D>().gravityScale = 0;
-            ax.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
-            ax.transform.SetParent(parent.transform);
-            ax.transform.localPosition = positionlast;
-            ax.transform.localEulerAngles = new Vector3(0, -90, 0);
-            ax.GetComponent<BallLauncher>().enabled = false;
-            ax.GetComponent<BallLauncher>().inshow = false;
-            ax.SetActive(true);
-            archy = ax;
-            Invoke("EnbleShot", 2);
+            GameObject arrow = Instantiate(preab);
+            arrow.GetComponent<Rigidbody2D>().gravityScale = 0;
+            arrow.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+            arrow.transform.SetParent(parent.transform);
+            arrow.transform.localPosition = positionLast;
+            arrow.transform.localEulerAngles = new Vector3(0, -90, 0);
+            arrow.GetComponent<BallLauncher>().enabled = false;
+            arrow.GetComponent<BallLauncher>().inshow = false;
+            arrow.SetActive(true);
+            archy = arrow;
+            Invoke("EnableShot", 2);
         }
     }
     /// <summary>
     /// Starts a draw. GetShot stays true for 1 s, during which Update turns the bow toward
     /// maxStrength and pulls the string and arrow back. The shot fires 1 s after this call.
     /// </summary>
-    void EnbleShot()
+    void EnableShot()
     {
         if (!isdie)
         {
@@ -213,11 +213,11 @@ public class EnamyShoot : MonoBehaviour
             archy.transform.localEulerAngles = new Vector3(0, -90, 0);
             archy.GetComponent<BallLauncher>().enabled = true;
             archy.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled = true;
-            posttionlockat = archy.GetComponent<BallLauncher>().GetPosition();
+            aimPoint = archy.GetComponent<BallLauncher>().GetPosition();
             // The aim angle is the signed angle from the bow pivot to the launcher's aim point,
             // minus 180 so that pointing left reads as 0.
-            maxStrength = AngleBetweenVector2(parent.transform.position, posttionlockat) - 180;
-            speedmoveachy = archy.GetComponent<BallLauncher>().GetData();
+            maxStrength = AngleBetweenVector2(parent.transform.position, aimPoint) - 180;
+            launchSpeed = archy.GetComponent<BallLauncher>().GetData();
             Invoke("Shot", 1f);
         }
     }
@@ -239,10 +239,10 @@ public class EnamyShoot : MonoBehaviour
         GetShot = false;
     }
     Vector2 backtaget;
-    Vector2 posttionlockat;
+    Vector2 aimPoint;
     // Update is called once per frame
     public float currStrength, maxStrength, recoveryRate;
-    float speedmoveachy;
+    float launchSpeed;
     void Update()
     {
         if (GetShot)
@@ -252,21 +252,21 @@ public class EnamyShoot : MonoBehaviour
             // leaves it short of the full angle when the 1 s draw ends.
             currStrength = Mathf.MoveTowards(currStrength, maxStrength, recoveryRate * Time.deltaTime);
             parent.transform.localEulerAngles = new Vector3(0, 0, currStrength);
-            // While drawing, the string and the arrow move back at speedmoveachy / 50 units per
+            // While drawing, the string and the arrow move back at launchSpeed / 50 units per
             // second.
-            tagetkeocung.transform.Translate((speedmoveachy / 50) * Time.deltaTime, 0, 0);
+            tagetkeocung.transform.Translate((launchSpeed / 50) * Time.deltaTime, 0, 0);
             if (archy)
             {
-                archy.transform.Translate(0, 0, -(speedmoveachy / 50) * Time.deltaTime);
+                archy.transform.Translate(0, 0, -(launchSpeed / 50) * Time.deltaTime);
             }
         }
     }
 
     float AngleBetweenVector2(Vector2 vec1, Vector2 vec2)
     {
-        Vector2 diference = vec2 - vec1;
+        Vector2 difference = vec2 - vec1;
         float sign = (vec2.y < vec1.y) ? -1.0f : 1.0f;
-        return Vector2.Angle(Vector2.right, diference) * sign;
+        return Vector2.Angle(Vector2.right, difference) * sign;
     }
 
 }
