@@ -10,7 +10,7 @@ public class Enmayrun : MonoBehaviour
     public GameObject ax;
     public int checkdie;
     bool isdie;
-    float taget;
+    float target;
     /// <summary>
     /// Scoring runs only once per runner. Speed is zeroed on every call.
     /// </summary>
@@ -43,7 +43,7 @@ public class Enmayrun : MonoBehaviour
     {
         checkdie = 0;
         // The stop line is the player's x at spawn. Later player moves are not followed.
-        taget = Controil.instance.transform.position.x;
+        target = Controil.instance.transform.position.x;
     }
 
     // Update is called once per frame
@@ -51,7 +51,7 @@ public class Enmayrun : MonoBehaviour
     {
         // Within 0.1 of that line the runner halts for 4 s. After that, call turns false and the
         // runner moves on at speed.
-        if (transform.position.x <= taget + 0.1f && call)
+        if (transform.position.x <= target + 0.1f && call)
         {
             time += Time.deltaTime;
             if (time >= 4)

@@ -67,14 +67,14 @@ public class FlyflowSin : MonoBehaviour
     {
 
     }
-    int xx;
+    int destroyCalls;
     public void OnDestroyOb()
     {
 
-        // xx limits the effect to the first call. Child 2 is shown and detached so it outlives
-        // this object, which is destroyed 0.1 s later.
-        xx++;
-        if (xx == 1)
+        // destroyCalls limits the effect to the first call. Child 2 is shown and detached so it
+        // outlives this object, which is destroyed 0.1 s later.
+        destroyCalls++;
+        if (destroyCalls == 1)
         {
             transform.GetChild(2).gameObject.SetActive(true);
             transform.GetChild(2).SetParent(null);

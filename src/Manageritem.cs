@@ -37,16 +37,16 @@ public class Manageritem : MonoBehaviour
     /// </summary>
     public GameObject GetAchy()
     {
-        GameObject x = archylist[index];
-        x.SetActive(true);
+        GameObject pooled = archylist[index];
+        pooled.SetActive(true);
         index++;
         if (index == archylist.Count)
         {
             index = 0;
         }
-        return x;
+        return pooled;
     }
-    public void CheckHp(Vector2 p)
+    public void CheckHp(Vector2 pos)
     {
         // The HP pickup shows only when the player is hurt but alive, with health strictly between
         // 0 and 100.
@@ -73,7 +73,7 @@ public class Manageritem : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
             for (int j = 0; j < 10; j++)
             {
-                GameObject ar = Instantiate(archy);
+                GameObject arrow = Instantiate(archy);
 
                 // A sound plays on j = 0, 3, 6 and 9, which is four per volley.
                 if (j == 0 || j % 3 == 0)
@@ -83,12 +83,12 @@ public class Manageritem : MonoBehaviour
                 // Each arrow is placed after a 0.01 s wait, so one volley spreads over at least
                 // 0.1 s.
                 yield return new WaitForSeconds(0.01f);
-                ar.transform.position = new Vector2(Random.Range(p1.position.x, p2.position.x), Random.Range(p2.position.y, p2.position.y + 10f));
-                ar.AddComponent<Rigidbody2D>();
-                ar.GetComponent<Arrow>().inshot = true;
-                ar.GetComponent<Arrow>().enabled = true;
-                ar.GetComponent<Rigidbody2D>().velocity = new Vector2(4, -7);
-                ar.SetActive(true);
+                arrow.transform.position = new Vector2(Random.Range(p1.position.x, p2.position.x), Random.Range(p2.position.y, p2.position.y + 10f));
+                arrow.AddComponent<Rigidbody2D>();
+                arrow.GetComponent<Arrow>().inshot = true;
+                arrow.GetComponent<Arrow>().enabled = true;
+                arrow.GetComponent<Rigidbody2D>().velocity = new Vector2(4, -7);
+                arrow.SetActive(true);
             }
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class PaticalHp : MonoBehaviour
 {
-    Vector2 taget;
+    Vector2 target;
     public float speed;
     bool move;
     // Start is called before the first frame update
@@ -12,8 +12,8 @@ public class PaticalHp : MonoBehaviour
     {
         SoundManager.Instance.HP.Play();
         // The target is the player's position at spawn. Later player moves are not followed.
-        taget = Controil.instance.gameObject.transform.position;
-        StartCoroutine(delay());
+        target = Controil.instance.gameObject.transform.position;
+        StartCoroutine(Scatter());
         move = true;
     }
 
@@ -22,9 +22,9 @@ public class PaticalHp : MonoBehaviour
     {
         if (move)
         {
-            transform.position = Vector2.MoveTowards(transform.position, taget, speed * Time.deltaTime);
+            transform.position = Vector2.MoveTowards(transform.position, target, speed * Time.deltaTime);
             // MoveTowards lands exactly on the target, so an exact comparison ends the flight.
-            if (transform.position.y == taget.y && transform.position.x == taget.x)
+            if (transform.position.y == target.y && transform.position.x == target.x)
             {
                 Stop();
             }
@@ -48,14 +48,14 @@ public class PaticalHp : MonoBehaviour
     /// Adds a random scatter of up to 100 steps, each up to 1/6 unit on each axis, every 0.005 s.
     /// It stops once the flight ends, while MoveTowards keeps pulling toward the target.
     /// </summary>
-    IEnumerator delay()
+    IEnumerator Scatter()
     {
-        float xx = Random.Range(-0.5f, 0.5f);
-        float yy = Random.Range(-0.5f, 0.5f);
+        float offsetX = Random.Range(-0.5f, 0.5f);
+        float offsetY = Random.Range(-0.5f, 0.5f);
         for (int i = 0; i < 100; i++)
         {
             yield return new WaitForSeconds(0.005f);
-            transform.Translate(xx / 3, yy / 3, 0);
+            transform.Translate(offsetX / 3, offsetY / 3, 0);
             if (!move)
             {
                 break;
