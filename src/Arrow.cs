@@ -24,7 +24,7 @@ public class Arrow : MonoBehaviour
             run.checkdie++;
             if (run.checkdie >= run.hPmax)
             {
-                run.Ondie();
+                run.OnDie();
             }
         }
         else if (other.GetComponent<FlyflowSin>())

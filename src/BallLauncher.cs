@@ -41,7 +41,7 @@ public class BallLauncher : MonoBehaviour
         {
             Controil player = other.transform.root.GetComponent<Controil>();
             player.checkDie -= 30;
-            Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(player.checkDie));
+            Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(player.checkDie));
             if (player.checkDie <= 0)
             {
                 player.OnDie();

@@ -36,7 +36,7 @@ public class Controil : MonoBehaviour
         // depend on the player's transform.
         PointCheck.transform.SetParent(null);
         transform.position = Uimanager.instance.positionplayer.position;
-        SetArChed();
+        SetArched();
 
     }
     public void OnDie()
@@ -81,7 +81,7 @@ public class Controil : MonoBehaviour
             Uimanager.instance.OnLost();
         }
     }
-    void SetArChed()
+    void SetArched()
     {
         Listarrchy.Add(arrchy);
         for (int i = 0; i < 20; i++)
@@ -99,7 +99,7 @@ public class Controil : MonoBehaviour
     {
         arrchy = Instantiate(arrchypreabfab);
         arrchy.transform.SetParent(parenachy);
-        // Uses the pose recorded in SetArChed, with a fixed depth of 0.385.
+        // Uses the pose recorded in SetArched, with a fixed depth of 0.385.
         arrchy.transform.localPosition = new Vector3(position.x, position.y, 0.385f);
         arrchy.transform.localEulerAngles = rotation;
         arrchy.SetActive(true);

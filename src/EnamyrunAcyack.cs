@@ -30,7 +30,7 @@ public class EnamyrunAcyack : MonoBehaviour
 
                 if (coll.transform.root.gameObject.GetComponent<Controil>().checkDie <= 0)
                 {
-                    Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(Controil.instance.checkDie));
+                    Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(Controil.instance.checkDie));
 
                     coll.transform.root.gameObject.GetComponent<Controil>().OnDie();
                     // The struck part gets an extra random push of up to ±5000 on each axis.

@@ -14,7 +14,7 @@ public class Enmayrun : MonoBehaviour
     /// <summary>
     /// Scoring runs only once per runner. Speed is zeroed on every call.
     /// </summary>
-    public void Ondie()
+    public void OnDie()
     {
         if (!isdie)
         {

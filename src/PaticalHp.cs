@@ -41,7 +41,7 @@ public class PaticalHp : MonoBehaviour
         {
             Controil.instance.checkDie = 100;
         }
-        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(50));
+        Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(50));
         Destroy(gameObject, 2);
     }
     /// <summary>

@@ -38,7 +38,7 @@ public class Uimanager : MonoBehaviour
     /// Moves the HP slider a step each frame until it shows the player's health, kept within 0 to
     /// 100. Callers pass the new health or the amount healed; the slider ends at the health either way.
     /// </summary>
-    public IEnumerator ChanGevalueSlide(int value)
+    public IEnumerator ChangeValueSlide(int value)
     {
         while (sliderHp.value != Mathf.Clamp(Controil.instance.checkDie, 0, 100))
         {

@@ -190,7 +190,7 @@ public class GameTests
             Manageritem.instance.CheckHp(Vector2.zero);
             Assert.Equal(health == 70, hp.activeSelf);
         }
-        Uimanager.instance.StartCoroutine(Uimanager.instance.ChanGevalueSlide(70));
+        Uimanager.instance.StartCoroutine(Uimanager.instance.ChangeValueSlide(70));
         Run(1);
         Assert.Equal(70, Uimanager.instance.sliderHp.value);
         ShootAt(hp.transform);
